@@ -1,0 +1,47 @@
+using System;
+using Welririx.Core;
+using Welririx.Core.ServerApplication;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
+
+namespace Welririx.Resources
+{
+	/// <summary>
+	/// Summary description for AccountingPeriodsDeleteFiscalYear.
+	/// </summary>
+	public class AccountingPeriodsDeleteFiscalYear : Page
+	{
+		#region UI Fields.  No action required.
+		/// <summary>
+		/// Declares the controls of the delete popup. ebFiscalYear is read and set by the delete
+		/// applet.
+		/// </summary>
+		protected Welririx.UI.Web.Controls.NavigationBar navBar;
+		protected Welririx.UI.Web.Controls.GroupArea gaDeleteFiscalYear;
+		protected Welririx.UI.Web.Controls.Label lblDeleteFiscalYear;
+		protected Welririx.UI.Web.Controls.EditBox ebFiscalYear;
+		#endregion
+	
+		#region Page_Load.  No action required.
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region OnInit, InitializeComponent.  No action required.
+		/// <summary>
+		/// Wires Page_Load before the base initialisation runs.
+		/// </summary>
+		protected override void OnInit(EventArgs e)
+		{
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		private void InitializeComponent()
+		{
+			this.Load += new System.EventHandler(this.Page_Load);
+		}
+		#endregion
+	}
+}
