@@ -73,7 +73,7 @@ namespace Welririx.UI.Web.Controls
 			ChildVisualApplet child = m_Applet as ChildVisualApplet;
 			if (child != null && child.m_Title != null)
 			{
-				Form.Controls.AddAt(0, new LiteralControl(string.Format("<div class=\"modal\" style=\"width:{0}px;height:{1}px\"><div class=\"title\">{2} <input type=\"submit\" name=\"{3}\" value=\"X\" /></div>",
+				Form.Controls.AddAt(0, new LiteralControl(string.Format("<div class=\"modal\" style=\"width:{0}px;height:{1}px;border:1px solid\"><div class=\"title\">{2} <input type=\"submit\" name=\"{3}\" value=\"X\" /></div>",
 					child.m_Width, child.m_Height, HttpUtility.HtmlEncode(child.m_Title), m_CLOSEField)));
 				Form.Controls.Add(new LiteralControl("</div>"));
 			}
