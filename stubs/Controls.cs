@@ -289,11 +289,12 @@ namespace Welririx.UI.Web.Controls
 			{
 				GridState state = new GridState();
 				GridColumn[] columns = Columns;
-				if (m_iSelected >= 0 && (m_iSelected + 1) * columns.Length <= Cells.Length)
+				string[] cells = Cells;
+				if (m_iSelected >= 0 && (m_iSelected + 1) * columns.Length <= cells.Length)
 				{
 					GridRow row = new GridRow();
 					for (int i = 0; i < columns.Length; i++)
-						row.Cells[columns[i].ID] = new GridCell { Value = Cells[m_iSelected * columns.Length + i] };
+						row.Cells[columns[i].ID] = new GridCell { Value = cells[m_iSelected * columns.Length + i] };
 					state.SelectedRows.Add(row);
 				}
 				return state;
@@ -317,7 +318,8 @@ namespace Welririx.UI.Web.Controls
 		protected override void OnPreRender(EventArgs e)
 		{
 			base.OnPreRender(e);
-			m_strPostBack = Page.ClientScript.GetPostBackEventReference(this, "");
+			if (DoubleClick != null)
+				m_strPostBack = Page.ClientScript.GetPostBackEventReference(this, "");
 		}
 
 		protected override void RenderContents(HtmlTextWriter p_Writer)
