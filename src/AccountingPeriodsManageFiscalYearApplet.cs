@@ -456,8 +456,8 @@ namespace Welririx.Resources
             p_dtAccountingPeriods = new DataTable();
             p_dtAccountingPeriods.Columns.Add(new DataColumn("gcAccountingPeriodKey", typeof(string)));
             p_dtAccountingPeriods.Columns.Add(new DataColumn("gcFiscalYear", typeof(string)));
-            p_dtAccountingPeriods.Columns.Add(new DataColumn("gcFiscalYearStartDate", typeof(DateTime)));
-            p_dtAccountingPeriods.Columns.Add(new DataColumn("gcAccountingPeriodStartDate", typeof(DateTime)));
+            p_dtAccountingPeriods.Columns.Add(new DataColumn("gcFiscalYearStartDate", typeof(string)));
+            p_dtAccountingPeriods.Columns.Add(new DataColumn("gcAccountingPeriodStartDate", typeof(string)));
             p_dtAccountingPeriods.Columns.Add(new DataColumn("gcAccountingPeriod", typeof(string)));
 
             try

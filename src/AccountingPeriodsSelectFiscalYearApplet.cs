@@ -251,7 +251,7 @@ namespace Welririx.Resources
             // read back by the parent after the pop-up closes.
             p_dtFiscalYears.Columns.Add(new DataColumn("gcFiscalYearKey", typeof(int)));
             p_dtFiscalYears.Columns.Add(new DataColumn("gcFiscalYear", typeof(string)));
-            p_dtFiscalYears.Columns.Add(new DataColumn("gcFiscalYearStartDate", typeof(DateTime)));
+            p_dtFiscalYears.Columns.Add(new DataColumn("gcFiscalYearStartDate", typeof(string)));
 
             try
             {

@@ -277,7 +277,7 @@ namespace Welririx.UI.Web.Controls
 			List<string> cells = new List<string>();
 			foreach (DataRow row in p_dtData.Rows)
 				foreach (GridColumn column in Columns)
-					cells.Add(row[column.ID] is DateTime ? ((DateTime)row[column.ID]).ToShortDateString() : Converter.CastToString(row[column.ID]));
+					cells.Add(Converter.CastToString(row[column.ID]));
 			Cells = cells.ToArray();
 			m_iSelected = -1;
 			return Result.Success;
