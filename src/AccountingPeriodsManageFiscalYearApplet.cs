@@ -468,8 +468,8 @@ namespace Welririx.Resources
                     // DateTime.Parse accepts is read; an unparsable value lands in the catch
                     // below.
                     DateTime dtmSTARTDATE = DateTime.Parse(Converter.CastToString(row["STARTDATE"]));
-                    // Dates are cut to short date strings, dropping the time, before going into
-                    // DateTime columns.
+                    // Dates are cut to short date strings, dropping the time, and go into the
+                    // grid's text columns as they are.
                     string strSTARTDATE = dtmSTARTDATE.ToShortDateString();
 
                     DateTime dtmSTARTDATE1 = DateTime.Parse(Converter.CastToString(row["STARTDATE1"]));
