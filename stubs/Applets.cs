@@ -111,10 +111,14 @@ namespace Welririx.UI.Web
 			return Result.Success;
 		}
 
-		internal Result Start()
+		/// <summary>SetDefaultValues, then InitView: the plain one without args, else the overload that takes them.</summary>
+		internal Result Start(params object[] p_Args)
 		{
 			Result res = SetDefaultValues();
-			return res.IsSuccess ? res + InitView() : res;
+			if (res.IsSuccess)
+				res += p_Args == null || p_Args.Length == 0 ? InitView()
+					: (Result)GetType().GetMethod("InitView", Type.GetTypeArray(p_Args)).Invoke(this, p_Args);
+			return res;
 		}
 
 		internal Result Load()
@@ -235,11 +239,7 @@ namespace Welririx.UI.Web
 				return new Result(this, 0L, ResultSeverity.Error, "Unable to create applet " + p_strMoniker + ".");
 			child.Page = Page;
 			child.m_OnClose = p_OnClose;
-			Result res = child.SetDefaultValues();
-			if (res.IsSuccess)
-				res += p_Args == null || p_Args.Length == 0 ? child.InitView()
-					: (Result)child.GetType().GetMethod("InitView", Type.GetTypeArray(p_Args)).Invoke(child, p_Args);
-			return res;
+			return child.Start(p_Args);
 		}
 	}
 
