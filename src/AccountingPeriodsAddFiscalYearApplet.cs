@@ -49,7 +49,7 @@ namespace Welririx.Resources
 		//Add Subsequent Fiscal Year Page
 		private const string m_ADD_SubsequentFiscalYear = "AccountingPeriodsAddSubsequentFiscalYear.aspx";
 		private const string m_ADD_SubsequentFiscalYear_TITLE = "Add Years and Periods";
-		private const int m_ADD_SubsequentFiscalYear_WITH = 435;
+		private const int m_ADD_SubsequentFiscalYear_WIDTH = 435;
 		private const int m_ADD_SubsequentFiscalYear_HEIGHT = 350;
 		
 		//Control ID names applicable to 
@@ -471,12 +471,12 @@ namespace Welririx.Resources
                 }
                 else if ( iYearsToCreate < 0 )
                 {
-                    object oobjFiscalYearStart = GetStateValue( m_SVFiscalYearStart );
+                    object oFiscalYearStart = GetStateValue( m_SVFiscalYearStart );
                     // Without a stored first year, no past years are built and the empty
                     // collection is reported by the caller.
-                    if ( oobjFiscalYearStart != null && oobjFiscalYearStart is IFiscalYear )
+                    if ( oFiscalYearStart != null && oFiscalYearStart is IFiscalYear )
 					{
-						IFiscalYear objFiscalYearStart = ( IFiscalYear ) oobjFiscalYearStart;
+						IFiscalYear objFiscalYearStart = ( IFiscalYear ) oFiscalYearStart;
 						// Index runs from the negative count up to -1. With a first year of 2020
 						// and three past years, it builds 2017, 2018 and 2019, oldest first.
 						for( int iIndex = iYearsToCreate; iIndex < 0; iIndex++ )
@@ -661,7 +661,7 @@ namespace Welririx.Resources
 					if( objFiscalYears.Count > 0 )
 					{
 						SaveStateValue( m_SVFiscalYearExists, true );
-                        result += OpenModalWindow(	PagePath + "/" + m_ADD_SubsequentFiscalYear, m_ADD_SubsequentFiscalYear_WITH, m_ADD_SubsequentFiscalYear_HEIGHT, m_ADD_SubsequentFiscalYear_TITLE );
+                        result += OpenModalWindow(	PagePath + "/" + m_ADD_SubsequentFiscalYear, m_ADD_SubsequentFiscalYear_WIDTH, m_ADD_SubsequentFiscalYear_HEIGHT, m_ADD_SubsequentFiscalYear_TITLE );
 					
                         if( result.IsSuccess )
                         {

@@ -117,10 +117,10 @@ namespace Welririx.Resources
             {
                 // Missing state, for example after CleanUpStateSettings has cleared it, is an
                 // error rather than a load with the null-default year.
-                object iFiscalYear = GetStateValue(m_SVFiscalYear);
-                if (iFiscalYear != null)
+                object oFiscalYear = GetStateValue(m_SVFiscalYear);
+                if (oFiscalYear != null)
                 {
-                    res += LoadFiscalYears(Converter.CastToInt(iFiscalYear));
+                    res += LoadFiscalYears(Converter.CastToInt(oFiscalYear));
                 }
                 else
                 {
