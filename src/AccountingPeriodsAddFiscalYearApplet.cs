@@ -668,12 +668,12 @@ namespace Welririx.Resources
                             // The last loaded item is taken as the latest year and the first as
                             // the earliest, so this relies on LoadFiscalYears returning years in
                             // ascending order.
-                            int iFiscalYearLast = ( ( IFiscalYear ) objFiscalYears[objFiscalYears.Count - 1] ).FiscalYear;
-                            DateTime dtFiscalYearStartDate = ( ( IFiscalYear ) objFiscalYears[objFiscalYears.Count - 1] ).StartDate;
+                            int iFiscalYearLast = objFiscalYears[objFiscalYears.Count - 1].FiscalYear;
+                            DateTime dtFiscalYearStartDate = objFiscalYears[objFiscalYears.Count - 1].StartDate;
 
                             // The component itself goes into session state and is cast back to
                             // IFiscalYear on later requests.
-                            SaveStateValue( m_SVFiscalYearStart, ( object ) objFiscalYears[ 0 ] );
+                            SaveStateValue( m_SVFiscalYearStart, objFiscalYears[ 0 ] );
                             result += LoadFiscalYearAndStartDate( iFiscalYearLast, dtFiscalYearStartDate );
                         }
 					}

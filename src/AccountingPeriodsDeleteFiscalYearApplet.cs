@@ -158,7 +158,7 @@ namespace Welririx.Resources
 								bool bBailout = false;
 								// When the entered year is below the first loaded year, the delete
 								// is refused and that year is named in the message.
-								int iFiscalYearAfter = ( ( IFiscalYear ) objFiscalYears[0] ).FiscalYear;
+								int iFiscalYearAfter = objFiscalYears[0].FiscalYear;
 
 								if( iFiscalYear < iFiscalYearAfter )
 								{

@@ -177,7 +177,7 @@ namespace Welririx.Resources
 
             // No arguments are passed; the add pop-up needs nothing from this screen, and its
             // close handler reloads the grid.
-            res += CallChildApplet(m_FISCALYEAR_ADDApplet, new Welririx.UI.Web.Events.EventDelegate(OnCloseAddFiscalYearPopup), (object[])null);
+            res += CallChildApplet(m_FISCALYEAR_ADDApplet, new Welririx.UI.Web.Events.EventDelegate(OnCloseAddFiscalYearPopup), null);
 
             return res;
         }
@@ -206,7 +206,7 @@ namespace Welririx.Resources
             Result res = Result.Success;
 
             // The delete pop-up also opens with no arguments; its close handler reloads the grid.
-            res += CallChildApplet(m_FISCALYEAR_DELETEApplet, new Welririx.UI.Web.Events.EventDelegate(OnCloseDeleteFiscalYearPopup), (object[])null);
+            res += CallChildApplet(m_FISCALYEAR_DELETEApplet, new Welririx.UI.Web.Events.EventDelegate(OnCloseDeleteFiscalYearPopup), null);
 
             return res;
         }
@@ -300,7 +300,7 @@ namespace Welririx.Resources
             if (grdAccountingPeriods != null)
                 res += grdAccountingPeriods.AddData(p_dtAccountingPeriods);
             else
-                res += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Unable to get AccountingPeriods grid in BindAccountingPeriods().");
+                res += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Unable to get AccountingPeriods grid in BindAccountingPeriods().");
 
             return res;
         }
@@ -334,7 +334,7 @@ namespace Welririx.Resources
                     res += this.Page.AddCommand(new CmdSetValidationMsg(p_strControlID, strMsg));
             }
             else
-                res += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage().");
+                res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage().");
 
             return res;
         }
@@ -436,10 +436,10 @@ namespace Welririx.Resources
                     }
                 }
                 else
-                    res += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load AccountingPeriodCollection component in LoadAccountingPeriods().");
+                    res += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load AccountingPeriodCollection component in LoadAccountingPeriods().");
             }
             else
-                res += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create AccountingPeriodCollection component from the complist in LoadAccountingPeriods().");
+                res += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create AccountingPeriodCollection component from the complist in LoadAccountingPeriods().");
 
             return res;
         }
@@ -489,7 +489,7 @@ namespace Welririx.Resources
             {
                 // Any failure while reshaping returns an error result with the exception text; the
                 // partly filled table is still handed back through the out parameter.
-                res += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Converter.CastToString(e));
+                res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Converter.CastToString(e));
             }
 
             return res;

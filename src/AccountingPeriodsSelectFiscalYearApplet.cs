@@ -124,7 +124,7 @@ namespace Welririx.Resources
                 }
                 else
                 {
-                    res += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to retrieve session value in InitialLoad().");
+                    res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to retrieve session value in InitialLoad().");
                 }
             }
 
@@ -196,7 +196,7 @@ namespace Welririx.Resources
                     res += this.Page.AddCommand(new CmdSetValidationMsg(p_strControlID, strMsg));
             }
             else
-                res += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage().");
+                res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, "Unable to read resource file in DisplayMessage().");
 
             return res;
         }
@@ -229,10 +229,10 @@ namespace Welririx.Resources
                     }
                 }
                 else
-                    res += new Result(this, (long)ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load FiscalYearCollection component in LoadFiscalYears().");
+                    res += new Result(this, ResultCodesApplet.FAILEDLoad, ResultSeverity.Error, "Unable to load FiscalYearCollection component in LoadFiscalYears().");
             }
             else
-                res += new Result(this, (long)ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create FiscalYearCollection component in LoadFiscalYears().");
+                res += new Result(this, ResultCodesApplet.NULLComponent, ResultSeverity.Error, "Unable to create FiscalYearCollection component in LoadFiscalYears().");
 
             return res;
         }
@@ -267,7 +267,7 @@ namespace Welririx.Resources
             }
             catch (Exception e)
             {
-                res += new Result(this, (long)ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Converter.CastToString(e));
+                res += new Result(this, ResultCodesApplet.FAILEDOperation, ResultSeverity.Error, Converter.CastToString(e));
             }
 
             return res;
@@ -299,7 +299,7 @@ namespace Welririx.Resources
             }
             else
             {
-                res += new Result(this, (long)ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Unable to get the FiscalYears grid in SendSelectedRow().");
+                res += new Result(this, ResultCodesApplet.NOTFOUNDControl, ResultSeverity.Error, "Unable to get the FiscalYears grid in SendSelectedRow().");
             }
 
             return res;
