@@ -79,7 +79,7 @@ namespace Welririx.Resources
                 // year entered" with one comparison.
                 if (GetControlValueContaining(m_FISCALYEAREditBox) == null)
                 {
-                    return Welririx.Core.Business.NullDefault.IntDefault;
+                    return NullDefault.IntDefault;
                 }
                 else
                 {
@@ -91,7 +91,7 @@ namespace Welririx.Resources
                 // The null-default int is never written into the edit box; the box is cleared to
                 // the null-default string instead, so it shows empty rather than a sentinel
                 // number.
-                if (value != Welririx.Core.Business.NullDefault.IntDefault)
+                if (value != NullDefault.IntDefault)
                     SetControlValueContaining(m_FISCALYEAREditBox, value);
                 else
                 {
@@ -99,9 +99,9 @@ namespace Welririx.Resources
                     // generic setter is only the fallback when it cannot.
                     EditBox ebFiscalYear = (EditBox)FindControl(m_FISCALYEAREditBox);
                     if (ebFiscalYear != null)
-                        ebFiscalYear.Text = Welririx.Core.Business.NullDefault.StringDefault;
+                        ebFiscalYear.Text = NullDefault.StringDefault;
                     else
-                        SetControlValueContaining(m_FISCALYEAREditBox, Welririx.Core.Business.NullDefault.StringDefault);
+                        SetControlValueContaining(m_FISCALYEAREditBox, NullDefault.StringDefault);
                 }
             }
         }
@@ -151,9 +151,9 @@ namespace Welririx.Resources
             // The year box starts empty and the grid is loaded with the null-default year, meaning
             // no particular fiscal year is requested.
             if (res.IsSuccess)
-                FiscalYear = Welririx.Core.Business.NullDefault.IntDefault;
+                FiscalYear = NullDefault.IntDefault;
             if (res.IsSuccess)
-                res += LoadAccountingPeriods(Welririx.Core.Business.NullDefault.IntDefault, true);
+                res += LoadAccountingPeriods(NullDefault.IntDefault, true);
 
             return res;
         }
@@ -191,9 +191,9 @@ namespace Welririx.Resources
 
             // After an add the grid is reloaded without a year filter and the buttons are
             // re-evaluated, since the first fiscal year may have just been created.
-            res += LoadAccountingPeriods(Welririx.Core.Business.NullDefault.IntDefault, true);
+            res += LoadAccountingPeriods(NullDefault.IntDefault, true);
             if (res.IsSuccess)
-                FiscalYear = Welririx.Core.Business.NullDefault.IntDefault;
+                FiscalYear = NullDefault.IntDefault;
 
             return res;
         }
@@ -221,9 +221,9 @@ namespace Welririx.Resources
             // After a delete the grid is reloaded without a year filter and the buttons are
             // re-evaluated, since the last year may have been removed and the grid may now be
             // empty.
-            res += LoadAccountingPeriods(Welririx.Core.Business.NullDefault.IntDefault, true);
+            res += LoadAccountingPeriods(NullDefault.IntDefault, true);
             if (res.IsSuccess)
-                FiscalYear = Welririx.Core.Business.NullDefault.IntDefault;
+                FiscalYear = NullDefault.IntDefault;
 
             return res;
         }
@@ -314,21 +314,21 @@ namespace Welririx.Resources
         private Result DisplayMessage(string p_strMsgID, int p_iFiscalYear, string p_strControlID)
         {
             Result res = Result.Success;
-            string strMsg = Welririx.Core.Business.NullDefault.StringDefault;
+            string strMsg = NullDefault.StringDefault;
 
             // The loaded text is a format string whose {0} receives the fiscal year, e.g. a
             // message ending "{0}" with year 2015 ends in "2015".
             res += ServerApplication.Strings.LoadLocalString(ref strMsg, this, p_strMsgID);
             // Formatting is skipped for an empty message so an empty resource does not reach
             // string.Format.
-            if (strMsg != Welririx.Core.Business.NullDefault.StringDefault && strMsg.Length > 0)
+            if (strMsg != NullDefault.StringDefault && strMsg.Length > 0)
                 strMsg = string.Format(strMsg, p_iFiscalYear);
 
             if (res.IsSuccess)
             {
                 // The null-default string as control ID means a message box; any other ID attaches
                 // the message to that control as a validation message.
-                if (p_strControlID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
+                if (p_strControlID.Equals(NullDefault.StringDefault))
                     res += OpenMessageBox(strMsg, CmdShowMessageBox.MessageBoxType.Information);
                 else
                     res += this.Page.AddCommand(new CmdSetValidationMsg(p_strControlID, strMsg));
@@ -377,14 +377,14 @@ namespace Welririx.Resources
                 {
                     // A specific year that returns no rows is reported on the year box and the
                     // grid is left as it was.
-                    if (p_iFiscalYear != Welririx.Core.Business.NullDefault.IntDefault && dsAccountingPeriods.Tables[0].Rows.Count < 1)
+                    if (p_iFiscalYear != NullDefault.IntDefault && dsAccountingPeriods.Tables[0].Rows.Count < 1)
                     {
                         res += DisplayMessage("INVALIDFiscalYearForDate", p_iFiscalYear, m_FISCALYEAREditBox);
                     }
                     else
                     {
                         bool bDateAfterFiscalYear = false;
-                        if (p_iFiscalYear != Welririx.Core.Business.NullDefault.IntDefault && dsAccountingPeriods.Tables[0].Rows.Count > 0)
+                        if (p_iFiscalYear != NullDefault.IntDefault && dsAccountingPeriods.Tables[0].Rows.Count > 0)
                         {
                             // The first row's fiscal year is compared with the requested one; a
                             // request earlier than it is rejected with that year in the message,

@@ -185,12 +185,12 @@ namespace Welririx.Resources
         private Result DisplayMessage(string p_strMsgID, string p_strControlID)
         {
             Result res = Result.Success;
-            string strMsg = Welririx.Core.Business.NullDefault.StringDefault;
+            string strMsg = NullDefault.StringDefault;
 
             res += Core.ServerApplication.Strings.LoadLocalString(ref strMsg, this, p_strMsgID);
             if (res.IsSuccess)
             {
-                if (p_strControlID.Equals(Welririx.Core.Business.NullDefault.StringDefault))
+                if (p_strControlID.Equals(NullDefault.StringDefault))
                     res += OpenMessageBox(strMsg, CmdShowMessageBox.MessageBoxType.Information);
                 else
                     res += this.Page.AddCommand(new CmdSetValidationMsg(p_strControlID, strMsg));
@@ -294,7 +294,7 @@ namespace Welririx.Resources
                 else
                 {
                     // If no record is selected show a message.
-                    res += DisplayMessage("SELECTFiscalYear", Welririx.Core.Business.NullDefault.StringDefault);
+                    res += DisplayMessage("SELECTFiscalYear", NullDefault.StringDefault);
                 }
             }
             else
