@@ -3,7 +3,7 @@ using static AccountingPeriods.Tests.Site;
 
 namespace AccountingPeriods.Tests;
 
-/// <summary>Jobs 4 to 6: adding the first, later and earlier fiscal years.</summary>
+/// <summary>Adding the first, later and earlier fiscal years.</summary>
 [Collection("site")]
 public class AddFiscalYearTests(Site site)
 {

@@ -3,7 +3,7 @@ using static AccountingPeriods.Tests.Site;
 
 namespace AccountingPeriods.Tests;
 
-/// <summary>Job 7: deleting a fiscal year and every later one.</summary>
+/// <summary>Deleting a fiscal year and every later one.</summary>
 [Collection("site")]
 public class DeleteFiscalYearTests(Site site)
 {

@@ -3,7 +3,7 @@ using static AccountingPeriods.Tests.Site;
 
 namespace AccountingPeriods.Tests;
 
-/// <summary>Jobs 1 to 3: the Manage page, Load and Select.</summary>
+/// <summary>The Manage page, Load and Select.</summary>
 [Collection("site")]
 public class ManageFiscalYearTests(Site site)
 {
